@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PlanetFinder.Tests
+{
+    public class SettingsTests
+    {
+        static List<string> Items(Form form, string comboBox)
+        {
+            return Harness.Get<ComboBox>(form, comboBox).Items.Cast<string>().ToList();
+        }
+
+        [Fact]
+        public void PositionPicksACityOfTheCurrentZone()
+        {
+            Harness.FreshDevice("UTC");
+            Form1 form = Harness.StartForm();
+            List<string> listed = null;
+            Harness.WhenShown<PositionForm>(dialog =>
+            {
+                listed = Items(dialog, "positionComboBox");
+                Harness.Get<ComboBox>(dialog, "positionComboBox").SelectedItem = "Dakar";
+                Harness.Click(dialog, "menuItemOK_Click");
+            });
+            Harness.Click(form, "menuItemPosition_Click");
+
+            Assert.Equal(new[] { "London", "Abidjan", "Dakar" }, listed);
+            Assert.Equal("PlanetFinder: Dakar", form.Text);
+            Assert.Equal(14.72, Harness.Get<PositionSettings>(form, "positionFinder").Latitude);
+            form.Close();
+        }
+
+        [Fact]
+        public void PositionMenuAddsEditsAndDeletesCitiesAndSaysWhatIsWrong()
+        {
+            Harness.FreshDevice("UTC");
+            List<string> messages = Harness.AnswerMessageBoxes();
+            List<string> afterAdd = null, afterEdit = null, afterDelete = null;
+            PositionForm positions = new PositionForm(0);
+            GC.SuppressFinalize(positions);
+            Harness.WhenShown<PositionEditForm>(edit =>
+            {
+                Harness.Get<TextBox>(edit, "nameTextBox").Text = "";
+                Harness.Click(edit, "menuItemOK_Click");
+                Harness.Get<TextBox>(edit, "nameTextBox").Text = "London";
+                Harness.Click(edit, "menuItemOK_Click");
+
+                Harness.Get<TextBox>(edit, "nameTextBox").Text = "Greenwich";
+                Harness.Get<TextBox>(edit, "latTextBox").Text = "95";
+                Harness.Click(edit, "menuItemOK_Click");
+                Harness.Get<TextBox>(edit, "latTextBox").Text = "51.48";
+                Harness.Get<TextBox>(edit, "longTextBox").Text = "x";
+                Harness.Click(edit, "menuItemOK_Click");
+                Harness.Get<TextBox>(edit, "longTextBox").Text = "0.00";
+                Harness.Click(edit, "menuItemOK_Click");
+            });
+            Harness.WhenShown<PositionForm>(dialog =>
+            {
+                Harness.Click(dialog, "menuItemAdd_Click");
+                afterAdd = Items(dialog, "positionComboBox");
+                Harness.WhenShown<PositionEditForm>(edit =>
+                {
+                    Harness.Get<TextBox>(edit, "nameTextBox").Text = "Royal Observatory";
+                    Harness.Click(edit, "menuItemOK_Click");
+                });
+                Harness.Click(dialog, "menuItemEdit_Click");
+                afterEdit = Items(dialog, "positionComboBox");
+                Harness.Click(dialog, "menuItemDelete_Click");
+                afterDelete = Items(dialog, "positionComboBox");
+                Harness.Click(dialog, "menuItemCancel_Click");
+            });
+            positions.ShowDialog();
+
+            Assert.Equal(new[] { "Name can't be empty", "A position with this name already exists",
+                "Latitude must be in range -90..90", "Longitude is not a number" }, messages);
+            Assert.Equal(new[] { "London", "Abidjan", "Dakar", "Greenwich" }, afterAdd);
+            Assert.Equal(new[] { "London", "Abidjan", "Dakar", "Royal Observatory" }, afterEdit);
+            Assert.Equal(new[] { "London", "Abidjan", "Dakar" }, afterDelete);
+        }
+
+        [Fact]
+        public void ManualZoneMovesTheObserverToItsBiggestCity()
+        {
+            Harness.FreshDevice("UTC");
+            Form1 form = Harness.StartForm();
+            List<string> messages = Harness.AnswerMessageBoxes();
+            Harness.WhenShown<TimeForm>(dialog =>
+            {
+                Harness.Get<CheckBox>(dialog, "autoCheckBox").CheckState = CheckState.Unchecked;
+                Harness.Get<ComboBox>(dialog, "timezoneComboBox").SelectedItem = "GMT +09:00";
+                Harness.Click(dialog, "menuItemOK_Click");
+            });
+            Harness.Click(form, "menuItemTime_Click");
+
+            Assert.Equal(new[] { "Timezone modified - Your position has changed!" }, messages);
+            Assert.Equal("PlanetFinder: Tokyo", form.Text);
+            Assert.Equal(9.0, Harness.Get<TimeSettings>(form, "timeSettings").UTCOffset);
+
+            Harness.WhenShown<TimeForm>(dialog =>
+            {
+                Harness.Get<CheckBox>(dialog, "autoCheckBox").CheckState = CheckState.Checked;
+                Harness.Click(dialog, "menuItemOK_Click");
+            });
+            Harness.Click(form, "menuItemTime_Click");
+            Assert.Equal("PlanetFinder: London", form.Text);
+            form.Close();
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PlanetFinder.Tests
+{
+    public class SkyTests
+    {
+        static readonly Color Jupiter = Color.FromArgb(250, 160, 162);
+        static readonly Color Uranus = Color.FromArgb(128, 255, 255);
+        static readonly Color Sun = Color.FromArgb(255, 255, 0);
+        static readonly Color DaySky = Color.FromArgb(127, 178, 255);
+
+        /// <summary>
+        /// Paints the form's chart as a repaint of the window does, and counts its pixels of
+        /// each colour.
+        /// </summary>
+        internal static Func<Color, int> Paint(Form1 form)
+        {
+            Bitmap bitmap = new Bitmap(240, 240);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                form.GetType().GetMethod("Form1_Paint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { form, new PaintEventArgs(g, new Rectangle(0, 0, 240, 240)) });
+            }
+            return delegate(Color colour)
+            {
+                int count = 0;
+                for (int x = 0; x < 240; x++)
+                    for (int y = 0; y < 240; y++)
+                        if (bitmap.GetPixel(x, y).ToArgb() == colour.ToArgb())
+                            count++;
+                return count;
+            };
+        }
+
+        [Fact]
+        public void FirstStartDrawsTheSkyOverTheBiggestCityOfTheLocalZone()
+        {
+            Harness.FreshDevice("UTC");
+            Form1 form = Harness.StartForm();
+            Assert.Equal("PlanetFinder: London", form.Text);
+
+            Harness.Get<DateTimePicker>(form, "dateTimePicker1").Value = new DateTime(2026, 12, 15, 0, 0, 0);
+            Func<Color, int> night = Paint(form);
+            Assert.True(night(Color.Black) > 20000);
+            Assert.True(night(Color.White) > 50, "stars");
+            Assert.True(night(Jupiter) > 20, "Jupiter");
+            Assert.Equal(Color.DarkGray, form.BackColor);
+
+            Harness.Get<DateTimePicker>(form, "dateTimePicker1").Value = new DateTime(2026, 6, 21, 12, 0, 0);
+            Func<Color, int> day = Paint(form);
+            Assert.True(day(DaySky) > 20000);
+            Assert.True(day(Sun) > 100, "Sun");
+            Assert.Equal(Color.White, form.BackColor);
+            form.Close();
+        }
+
+        [Fact]
+        public void PanelMovesTheChartAndIgnoresTextThatIsNoNumber()
+        {
+            Harness.FreshDevice("UTC");
+            Form1 form = Harness.StartForm();
+            PlanetFinderEngine engine = Harness.Get<PlanetFinderEngine>(form, "planetFinder");
+            Harness.Click(form, "menuItemPanel_Click");
+            Assert.True(Harness.Get<Panel>(form, "controlPanel").Visible);
+
+            Harness.Get<TextBox>(form, "latitudeTextBox").Text = "north";
+            Harness.Click(form, "textBoxLatitude_LostFocus");
+            Assert.Equal("PlanetFinder: London", form.Text);
+            Assert.Equal(51.50 * Math.PI / 180, Harness.Get<double>(engine, "latitude"), 9);
+
+            Harness.Get<TextBox>(form, "latitudeTextBox").Text = "48.87";
+            Harness.Click(form, "textBoxLatitude_LostFocus");
+            Harness.Get<TextBox>(form, "longitudeTextBox").Text = "2.33";
+            Harness.Click(form, "textBoxLongitude_LostFocus");
+            Assert.Equal("PlanetFinder", form.Text);
+            Assert.Equal(48.87 * Math.PI / 180, Harness.Get<double>(engine, "latitude"), 9);
+            Assert.Equal(2.33 * Math.PI / 180, Harness.Get<double>(engine, "longitude"), 9);
+
+            DateTime time = new DateTime(2027, 3, 20, 21, 30, 0);
+            Harness.Get<DateTimePicker>(form, "dateTimePicker1").Value = time;
+            Assert.Equal(time, Harness.Get<DateTime>(engine, "userTime"));
+            form.Close();
+        }
+    }
+}
