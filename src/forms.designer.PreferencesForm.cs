@@ -49,7 +49,7 @@ namespace PlanetFinder
             nakedEyePlanetsOnlyCheckBox.Checked = nakedEyePlanetsOnly;
             // When backlightOff is true, this assignment raises CheckStateChanged, which sets the
             // field and calls Backlight.Enable(false).
-            backlightOffCheckBox.Checked = backlightOff;
+            backlightOffCheckBox.CheckState = backlightOff ? CheckState.Checked : CheckState.Unchecked;
         }
 
         /// <summary>
