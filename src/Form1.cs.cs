@@ -194,7 +194,7 @@ namespace PlanetFinder
 					labelTime.Text = "Time: ";
 					if (gpsPosition.TimeValid)
 					{
-						labelTime.Text = gpsPosition.Time.ToLongTimeString() + " " + gpsPosition.Time.ToShortDateString ();
+						labelTime.Text += gpsPosition.Time.ToLongTimeString() + " " + gpsPosition.Time.ToShortDateString ();
 					}
 				}
 			}
@@ -305,6 +305,12 @@ namespace PlanetFinder
 				UpdatePanel();
 				controlPanel.Visible = true;
 				latitudeTextBox.Focus();
+			}
+			else
+			{
+				GpsForm gpsForm = new GpsForm();
+				gpsForm.Position = gpsPosition;
+				gpsForm.ShowDialog();
 			}
 		}
 

@@ -39,5 +39,47 @@ namespace PlanetFinder.Tests
             Assert.True(Math.Abs((DateTime.Now - Harness.Get<DateTime>(engine, "userTime")).TotalMinutes) < 1);
             form.Close();
         }
+
+        [Fact]
+        public void PanelWithoutAValidFixShowsTheFixInGpsForm()
+        {
+            string[] fixes = new string[10];
+            for (int i = 0; i < fixes.Length; i++)
+            {
+                fixes[i] = "51.48,,3,0,2026-06-21T22:00:00Z";
+            }
+            Form1 form = StartWithFixes(fixes);
+            Harness.Click(form, "menuItemGps_Click");
+            // The status lines are refreshed on every tenth fix while none is valid.
+            Harness.PumpUntil(() => Harness.Get<Label>(form, "labelLatitude").Text != "Latitude:");
+            Assert.Equal("Latitude: 51.48", Harness.Get<Label>(form, "labelLatitude").Text);
+            Assert.Equal("Longitude: ", Harness.Get<Label>(form, "labelLongitude").Text);
+            Assert.StartsWith("Time: " + new DateTime(2026, 6, 21, 22, 0, 0).ToLongTimeString(), Harness.Get<Label>(form, "labelTime").Text);
+
+            string latitude = null, longitude = null;
+            bool latitudeValid = false, longitudeValid = true, timeValid = false;
+            DateTime time = DateTime.MinValue;
+            Harness.WhenShown<GpsForm>(dialog =>
+            {
+                latitude = Harness.Get<TextBox>(dialog, "latitudetextBox").Text;
+                longitude = Harness.Get<TextBox>(dialog, "longitudeTextBox").Text;
+                latitudeValid = Harness.Get<CheckBox>(dialog, "latitudeValidCheckBox").Checked;
+                longitudeValid = Harness.Get<CheckBox>(dialog, "longitudeValidCheckBox").Checked;
+                time = Harness.Get<DateTimePicker>(dialog, "dateTimePicker").Value;
+                timeValid = Harness.Get<CheckBox>(dialog, "dateTimeValidCheckBox").Checked;
+                Harness.Click(dialog, "menuItemOK_Click");
+            });
+            Harness.Click(form, "menuItemPanel_Click");
+            Assert.Equal("51.48", latitude);
+            Assert.Equal("0.00", longitude);
+            Assert.True(latitudeValid);
+            Assert.False(longitudeValid);
+            Assert.Equal(new DateTime(2026, 6, 21, 22, 0, 0), time);
+            Assert.True(timeValid);
+            Assert.False(Harness.Get<Panel>(form, "controlPanel").Visible);
+
+            Harness.Click(form, "menuItemGps_Click");
+            form.Close();
+        }
     }
 }

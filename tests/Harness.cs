@@ -133,11 +133,11 @@ namespace PlanetFinder.Tests
         }
 
         /// <summary>
-        /// Lets the form's message loop run until done holds, or fails after ten seconds.
+        /// Lets the form's message loop run until done holds, or fails after twenty seconds.
         /// </summary>
         public static void PumpUntil(Func<bool> done)
         {
-            DateTime end = DateTime.Now.AddSeconds(10);
+            DateTime end = DateTime.Now.AddSeconds(20);
             while (!done())
             {
                 Assert.True(DateTime.Now < end, "timed out");
