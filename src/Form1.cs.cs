@@ -436,6 +436,7 @@ namespace PlanetFinder
 				if (!timeForm.Auto)
 				{
 					timeSettings.Timezone = timeForm.Timezone;
+					timeSettings.IsDaylightSavings = timeForm.IsDaylightSavings;
 				}
 				// A changed time zone is passed to the position settings, which can move the
 				// stored position; the user is warned and the panel redrawn.

@@ -161,6 +161,7 @@ namespace PlanetFinder
 
         private void menuItemOK_Click(object sender, EventArgs e)
         {
+            this.isDaylightSavings = this.daylightSavingCheckBox.Checked;
             this.DialogResult = DialogResult.OK;
         }
 

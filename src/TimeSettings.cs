@@ -103,10 +103,16 @@ namespace PlanetFinder
         {
             TimeZone currentTimeZone = TimeZone.CurrentTimeZone;
             TimeSpan utcOffset = currentTimeZone.GetUtcOffset(DateTime.Now);
+            autoIsDaylightSavings = currentTimeZone.IsDaylightSavingTime(DateTime.Now);
+            // The current offset includes daylight saving, which UTCOffset adds on its own, so
+            // the zone is the standard offset without it.
+            if (autoIsDaylightSavings)
+            {
+                utcOffset -= currentTimeZone.GetDaylightChanges(DateTime.Now.Year).Delta;
+            }
             // Hours plus fractional minutes: +5:30 gives 5.5, and -3:30 gives -3 + (-30/60.0) =
             // -3.5.
             autoTimezone = utcOffset.Hours + (utcOffset.Minutes / 60.0);
-            autoIsDaylightSavings = currentTimeZone.IsDaylightSavingTime(DateTime.Now);
         }
 
         public void Close()

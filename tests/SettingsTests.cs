@@ -108,5 +108,41 @@ namespace PlanetFinder.Tests
             Assert.Equal("PlanetFinder: London", form.Text);
             form.Close();
         }
+
+        [Fact]
+        public void AutoCountsDaylightSavingOnce()
+        {
+            // Whatever the month, one of the two zones keeps daylight saving.
+            bool sydneySummer = TimeZoneInfo.FindSystemTimeZoneById("Australia/Sydney").IsDaylightSavingTime(DateTime.UtcNow);
+            Harness.FreshDevice(sydneySummer ? "Australia/Sydney" : "Europe/London");
+            Form1 form = Harness.StartForm();
+            TimeSettings time = Harness.Get<TimeSettings>(form, "timeSettings");
+
+            Assert.Equal(sydneySummer ? "PlanetFinder: Sydney" : "PlanetFinder: London", form.Text);
+            Assert.True(time.IsDaylightSavings);
+            Assert.Equal(sydneySummer ? 10.0 : 0.0, time.Timezone);
+            Assert.Equal(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalHours, time.UTCOffset);
+            form.Close();
+        }
+
+        [Fact]
+        public void ManualDaylightSavingMovesTheChartByAnHour()
+        {
+            Harness.FreshDevice("UTC");
+            Form1 form = Harness.StartForm();
+            Harness.AnswerMessageBoxes();
+            Harness.WhenShown<TimeForm>(dialog =>
+            {
+                Harness.Get<CheckBox>(dialog, "autoCheckBox").CheckState = CheckState.Unchecked;
+                Harness.Get<ComboBox>(dialog, "timezoneComboBox").SelectedItem = "GMT +01:00";
+                Harness.Get<CheckBox>(dialog, "daylightSavingCheckBox").CheckState = CheckState.Checked;
+                Harness.Click(dialog, "menuItemOK_Click");
+            });
+            Harness.Click(form, "menuItemTime_Click");
+
+            Assert.Equal("PlanetFinder: Kinshasa", form.Text);
+            Assert.Equal(2.0, Harness.Get<double>(Harness.Get<PlanetFinderEngine>(form, "planetFinder"), "timeZone"));
+            form.Close();
+        }
     }
 }
