@@ -69,9 +69,9 @@ namespace PlanetFinder
                 StreamWriter writer = new StreamWriter(fsOut);
                 foreach (City city in cities)
                 {
-                    // Population, latitude and longitude keep two decimals, timezone keeps one, so
-                    // a zone of 5.75 is written as 5.8.
-                    writer.WriteLine(string.Format(cultureInfo, "{0},{1},{2:0.00},{3:0.00},{4:0.00},{5:0.0}",
+                    // Population, latitude, longitude and timezone keep two decimals, so a zone of
+                    // 5.75 is written as 5.75.
+                    writer.WriteLine(string.Format(cultureInfo, "{0},{1},{2:0.00},{3:0.00},{4:0.00},{5:0.00}",
                     city.Name, city.Country, city.PopMillions, city.LatDegrees, city.LonDegrees, city.TimeZone));
                 }
                 writer.Close();

@@ -263,8 +263,8 @@ namespace PlanetFinder
 			{
 				Text = "PlanetFinder";
 			}
-			longitudeTextBox.Text = string.Format (cultureInfo, "{0:0.0}", positionFinder.Longitude);
-			latitudeTextBox.Text = string.Format (cultureInfo, "{0:0.0}", positionFinder.Latitude);
+			longitudeTextBox.Text = string.Format (cultureInfo, "{0:0.00}", positionFinder.Longitude);
+			latitudeTextBox.Text = string.Format (cultureInfo, "{0:0.00}", positionFinder.Latitude);
 		}
 
 		private void Form1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)

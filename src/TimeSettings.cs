@@ -166,9 +166,9 @@ namespace PlanetFinder
         {
             try
             {
-                // The zone is stored as en-US text with one decimal, matching the parse in
+                // The zone is stored as en-US text with two decimals, matching the parse in
                 // GetStoredValues. The booleans are stored as 1 or 0.
-                Registry.SetValue(app_key_name, "Timezone", string.Format(cultureInfo, "{0:0.0}", timezone));
+                Registry.SetValue(app_key_name, "Timezone", string.Format(cultureInfo, "{0:0.00}", timezone));
                 Registry.SetValue(app_key_name, "DaylightSavings", isDaylightSavings ? 1 : 0);
                 Registry.SetValue(app_key_name, "AutoTime", auto ? 1 : 0);
             }

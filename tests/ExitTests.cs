@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -14,13 +16,13 @@ namespace PlanetFinder.Tests
             Harness.WhenShown<TimeForm>(dialog =>
             {
                 Harness.Get<CheckBox>(dialog, "autoCheckBox").CheckState = CheckState.Unchecked;
-                Harness.Get<ComboBox>(dialog, "timezoneComboBox").SelectedItem = "GMT +09:00";
+                Harness.Get<ComboBox>(dialog, "timezoneComboBox").SelectedItem = "GMT +05:45";
                 Harness.Click(dialog, "menuItemOK_Click");
             });
             Harness.Click(form, "menuItemTime_Click");
             Harness.WhenShown<PositionForm>(dialog =>
             {
-                Harness.Get<ComboBox>(dialog, "positionComboBox").SelectedItem = "Osaka";
+                Harness.Get<ComboBox>(dialog, "positionComboBox").SelectedItem = "Pokhara";
                 Harness.Click(dialog, "menuItemOK_Click");
             });
             Harness.Click(form, "menuItemPosition_Click");
@@ -35,13 +37,30 @@ namespace PlanetFinder.Tests
 
             Harness.NewStart();
             Form1 next = Harness.StartForm();
-            Assert.Equal("PlanetFinder: Osaka", next.Text);
+            Assert.Equal("PlanetFinder: Pokhara", next.Text);
             TimeSettings time = Harness.Get<TimeSettings>(next, "timeSettings");
             Assert.False(time.Auto);
-            Assert.Equal(9.0, time.Timezone);
+            Assert.Equal(5.75, time.Timezone);
             Assert.True(Harness.Get<Preferences>(next, "preferences").NakedEyePlanetsOnly);
             Assert.Equal(51.48, CityList.GetInstance().getCity("Greenwich").LatDegrees);
             Assert.Equal(95, CityList.GetInstance().getCities().Count);
+
+            List<string> listed = null;
+            Harness.WhenShown<PositionForm>(dialog =>
+            {
+                listed = Harness.Get<ComboBox>(dialog, "positionComboBox").Items.Cast<string>().ToList();
+                Harness.Click(dialog, "menuItemCancel_Click");
+            });
+            Harness.Click(next, "menuItemPosition_Click");
+            Assert.Equal(new[] { "Kathmandu", "Pokhara", "Lalitpur" }, listed);
+            object zone = null;
+            Harness.WhenShown<TimeForm>(dialog =>
+            {
+                zone = Harness.Get<ComboBox>(dialog, "timezoneComboBox").SelectedItem;
+                Harness.Click(dialog, "menuItemCancel_Click");
+            });
+            Harness.Click(next, "menuItemTime_Click");
+            Assert.Equal("GMT +05:45", zone);
             next.Close();
         }
     }

@@ -84,5 +84,22 @@ namespace PlanetFinder.Tests
             Assert.Equal(time, Harness.Get<DateTime>(engine, "userTime"));
             form.Close();
         }
+
+        [Fact]
+        public void UntouchedPanelBoxesKeepThePositionAndItsName()
+        {
+            Harness.FreshDevice("America/Los_Angeles");
+            Form1 form = Harness.StartForm();
+            Assert.Equal("PlanetFinder: Los Angeles", form.Text);
+            Harness.Click(form, "menuItemPanel_Click");
+            Harness.Click(form, "textBoxLatitude_LostFocus");
+            Harness.Click(form, "textBoxLongitude_LostFocus");
+            Harness.Get<DateTimePicker>(form, "dateTimePicker1").Value = new DateTime(2027, 1, 1, 22, 0, 0);
+
+            Assert.Equal("PlanetFinder: Los Angeles", form.Text);
+            Assert.Equal(33.99, Harness.Get<PositionSettings>(form, "positionFinder").Latitude);
+            Assert.Equal(-118.18, Harness.Get<PositionSettings>(form, "positionFinder").Longitude);
+            form.Close();
+        }
     }
 }
