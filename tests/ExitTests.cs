@@ -13,13 +13,7 @@ namespace PlanetFinder.Tests
             Harness.FreshDevice("UTC");
             Form1 form = Harness.StartForm();
             Harness.AnswerMessageBoxes();
-            Harness.WhenShown<TimeForm>(dialog =>
-            {
-                Harness.Get<CheckBox>(dialog, "autoCheckBox").CheckState = CheckState.Unchecked;
-                Harness.Get<ComboBox>(dialog, "timezoneComboBox").SelectedItem = "GMT +05:45";
-                Harness.Click(dialog, "menuItemOK_Click");
-            });
-            Harness.Click(form, "menuItemTime_Click");
+            Harness.ChooseManualZone(form, "GMT +05:45", false);
             Harness.WhenShown<PositionForm>(dialog =>
             {
                 Harness.Get<ComboBox>(dialog, "positionComboBox").SelectedItem = "Pokhara";

@@ -102,6 +102,21 @@ namespace PlanetFinder.Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// Settings › Time: unticks Auto, picks the zone, sets Daylight Savings and presses OK.
+        /// </summary>
+        public static void ChooseManualZone(Form1 form, string zone, bool daylightSavings)
+        {
+            WhenShown<TimeForm>(dialog =>
+            {
+                Get<CheckBox>(dialog, "autoCheckBox").CheckState = CheckState.Unchecked;
+                Get<ComboBox>(dialog, "timezoneComboBox").SelectedItem = zone;
+                Get<CheckBox>(dialog, "daylightSavingCheckBox").CheckState = daylightSavings ? CheckState.Checked : CheckState.Unchecked;
+                Click(dialog, "menuItemOK_Click");
+            });
+            Click(form, "menuItemTime_Click");
+        }
+
         static List<string> messages;
         static System.Windows.Forms.Timer messageBoxCloser;
 

@@ -40,7 +40,6 @@ namespace PlanetFinder.Tests
             List<string> messages = Harness.AnswerMessageBoxes();
             List<string> afterAdd = null, afterEdit = null, afterDelete = null;
             PositionForm positions = new PositionForm(0);
-            GC.SuppressFinalize(positions);
             Harness.WhenShown<PositionEditForm>(edit =>
             {
                 Harness.Get<TextBox>(edit, "nameTextBox").Text = "";
@@ -87,13 +86,7 @@ namespace PlanetFinder.Tests
             Harness.FreshDevice("UTC");
             Form1 form = Harness.StartForm();
             List<string> messages = Harness.AnswerMessageBoxes();
-            Harness.WhenShown<TimeForm>(dialog =>
-            {
-                Harness.Get<CheckBox>(dialog, "autoCheckBox").CheckState = CheckState.Unchecked;
-                Harness.Get<ComboBox>(dialog, "timezoneComboBox").SelectedItem = "GMT +09:00";
-                Harness.Click(dialog, "menuItemOK_Click");
-            });
-            Harness.Click(form, "menuItemTime_Click");
+            Harness.ChooseManualZone(form, "GMT +09:00", false);
 
             Assert.Equal(new[] { "Timezone modified - Your position has changed!" }, messages);
             Assert.Equal("PlanetFinder: Tokyo", form.Text);
@@ -131,14 +124,7 @@ namespace PlanetFinder.Tests
             Harness.FreshDevice("UTC");
             Form1 form = Harness.StartForm();
             Harness.AnswerMessageBoxes();
-            Harness.WhenShown<TimeForm>(dialog =>
-            {
-                Harness.Get<CheckBox>(dialog, "autoCheckBox").CheckState = CheckState.Unchecked;
-                Harness.Get<ComboBox>(dialog, "timezoneComboBox").SelectedItem = "GMT +01:00";
-                Harness.Get<CheckBox>(dialog, "daylightSavingCheckBox").CheckState = CheckState.Checked;
-                Harness.Click(dialog, "menuItemOK_Click");
-            });
-            Harness.Click(form, "menuItemTime_Click");
+            Harness.ChooseManualZone(form, "GMT +01:00", true);
 
             Assert.Equal("PlanetFinder: Kinshasa", form.Text);
             Assert.Equal(2.0, Harness.Get<double>(Harness.Get<PlanetFinderEngine>(form, "planetFinder"), "timeZone"));
