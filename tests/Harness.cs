@@ -33,14 +33,9 @@ namespace PlanetFinder.Tests
             File.Copy(Path.Combine(Path.GetDirectoryName(typeof(Harness).Assembly.Location), "cities.txt"), Path.Combine(dir, "cities.txt"));
             Directory.SetCurrentDirectory(dir);
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\QuariNex\PlanetFinder", false);
-            SetZone(zone);
-            NewStart();
-        }
-
-        public static void SetZone(string zone)
-        {
             Environment.SetEnvironmentVariable("TZ", zone);
             CultureInfo.CurrentCulture.ClearCachedData();
+            NewStart();
         }
 
         /// <summary>

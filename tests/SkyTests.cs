@@ -8,7 +8,6 @@ namespace PlanetFinder.Tests
     public class SkyTests
     {
         static readonly Color Jupiter = Color.FromArgb(250, 160, 162);
-        static readonly Color Uranus = Color.FromArgb(128, 255, 255);
         static readonly Color Sun = Color.FromArgb(255, 255, 0);
         static readonly Color DaySky = Color.FromArgb(127, 178, 255);
 
