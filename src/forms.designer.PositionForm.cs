@@ -176,6 +176,7 @@ namespace PlanetFinder
                         MessageBox.Show("Failed to add city " + pef.PositionName, "PlanetFinder", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     }
                 }
+                pef.Dispose();
             }
         }
 
@@ -203,6 +204,7 @@ namespace PlanetFinder
                         MessageBox.Show("Failed to edit city " + pef.PositionName, "PlanetFinder", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     }
                 }
+                pef.Dispose();
             }
         }
 

@@ -39,9 +39,12 @@ namespace PlanetFinder.Tests
             Harness.FreshDevice("UTC");
             List<string> messages = Harness.AnswerMessageBoxes();
             List<string> afterAdd = null, afterEdit = null, afterDelete = null;
+            bool addDisposed = false, editDisposed = false;
+            PositionEditForm answered = null;
             PositionForm positions = new PositionForm(0);
             Harness.WhenShown<PositionEditForm>(edit =>
             {
+                answered = edit;
                 Harness.Get<TextBox>(edit, "nameTextBox").Text = "";
                 Harness.Click(edit, "menuItemOK_Click");
                 Harness.Get<TextBox>(edit, "nameTextBox").Text = "London";
@@ -60,13 +63,16 @@ namespace PlanetFinder.Tests
             {
                 Harness.Click(dialog, "menuItemAdd_Click");
                 afterAdd = Items(dialog, "positionComboBox");
+                addDisposed = answered.IsDisposed;
                 Harness.WhenShown<PositionEditForm>(edit =>
                 {
+                    answered = edit;
                     Harness.Get<TextBox>(edit, "nameTextBox").Text = "Royal Observatory";
                     Harness.Click(edit, "menuItemOK_Click");
                 });
                 Harness.Click(dialog, "menuItemEdit_Click");
                 afterEdit = Items(dialog, "positionComboBox");
+                editDisposed = answered.IsDisposed;
                 Harness.Click(dialog, "menuItemDelete_Click");
                 afterDelete = Items(dialog, "positionComboBox");
                 Harness.Click(dialog, "menuItemCancel_Click");
@@ -78,6 +84,9 @@ namespace PlanetFinder.Tests
             Assert.Equal(new[] { "London", "Abidjan", "Dakar", "Greenwich" }, afterAdd);
             Assert.Equal(new[] { "London", "Abidjan", "Dakar", "Royal Observatory" }, afterEdit);
             Assert.Equal(new[] { "London", "Abidjan", "Dakar" }, afterDelete);
+            // A dialog left undisposed is finalized at exit, after GDI+ has shut down.
+            Assert.True(addDisposed, "Add disposes its dialog");
+            Assert.True(editDisposed, "Edit disposes its dialog");
         }
 
         [Fact]
