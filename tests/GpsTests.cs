@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Microsoft.WindowsMobile.Samples.Location;
 using System.Windows.Forms;
 using Xunit;
 
@@ -37,6 +39,33 @@ namespace PlanetFinder.Tests
             Harness.Click(form, "menuItemGps_Click");
             Assert.True(Harness.Get<MenuItem>(form, "menuItemSettings").Enabled);
             Assert.True(Math.Abs((DateTime.Now - Harness.Get<DateTime>(engine, "userTime")).TotalMinutes) < 1);
+            form.Close();
+        }
+
+        [Fact]
+        public void SuspendStopsTheMinuteTimerAndReceiverAndActivationRestartsThem()
+        {
+            Form1 form = StartWithFixes(",,1,0,");
+            Harness.Click(form, "menuItemGps_Click");
+            Timer minute = Harness.Get<Timer>(form, "autoUpdateTimer");
+            Gps gps = Harness.Get<Gps>(form, "gps");
+            Assert.True(minute.Enabled);
+            Assert.True(gps.Opened);
+
+            // Leaving the window starts the countdown; its tick suspends.
+            form.GetType().GetMethod("OnDeactivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
+            Timer countdown = Harness.Get<Timer>(form, "suspendTimer");
+            Assert.True(countdown.Enabled);
+            Harness.Click(form, "suspendTimer_Tick");
+            Assert.False(minute.Enabled);
+            Assert.False(gps.Opened);
+
+            form.GetType().GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
+            Assert.False(countdown.Enabled);
+            Assert.True(minute.Enabled);
+            Assert.True(gps.Opened);
+
+            Harness.Click(form, "menuItemGps_Click");
             form.Close();
         }
 

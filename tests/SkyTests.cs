@@ -34,6 +34,65 @@ namespace PlanetFinder.Tests
             };
         }
 
+        /// <summary>
+        /// Draws the engine's solar-system view for a date on a 240x240 bitmap, as a caller does.
+        /// </summary>
+        static Bitmap SolarSystem(int view, DateTime date)
+        {
+            PlanetFinderEngine engine = new PlanetFinderEngine();
+            engine.init(0, 0, 51.5, date, false);
+            Bitmap bitmap = new Bitmap(240, 240);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                engine.InitGraphics(g, 240, 240);
+                engine.updateSky(view);
+            }
+            return bitmap;
+        }
+
+        /// <summary>
+        /// The mean position of the pixels of a colour, or null when there are none.
+        /// </summary>
+        static PointF? Where(Bitmap bitmap, Color colour)
+        {
+            float x = 0, y = 0;
+            int count = 0;
+            for (int i = 0; i < bitmap.Width; i++)
+                for (int j = 0; j < bitmap.Height; j++)
+                    if (bitmap.GetPixel(i, j).ToArgb() == colour.ToArgb())
+                    {
+                        x += i;
+                        y += j;
+                        count++;
+                    }
+            return count == 0 ? (PointF?)null : new PointF(x / count, y / count);
+        }
+
+        static double Distance(PointF? a, PointF? b)
+        {
+            return Math.Sqrt(Math.Pow(a.Value.X - b.Value.X, 2) + Math.Pow(a.Value.Y - b.Value.Y, 2));
+        }
+
+        [Fact]
+        public void SolarSystemViewsDrawTheSunAtTheCentreAndMoveThePlanets()
+        {
+            Color earth = Color.FromArgb(0, 255, 0), mars = Color.FromArgb(255, 0, 0);
+            DateTime date = new DateTime(2027, 1, 1);
+
+            // The inner view: the Sun to Mars.
+            Bitmap inner = SolarSystem(1, date);
+            Assert.Equal(Sun.ToArgb(), inner.GetPixel(120, 120).ToArgb());
+            Assert.NotNull(Where(inner, mars));
+            Assert.Null(Where(inner, Jupiter));
+            Assert.True(Distance(Where(inner, earth), Where(SolarSystem(1, date.AddMonths(6)), earth)) > 100, "Earth");
+
+            // The outer view: the Sun, the Earth and Jupiter outwards.
+            Bitmap outer = SolarSystem(2, date);
+            Assert.NotNull(Where(outer, Sun));
+            Assert.Null(Where(outer, mars));
+            Assert.True(Distance(Where(outer, Jupiter), Where(SolarSystem(2, date.AddYears(6)), Jupiter)) > 20, "Jupiter");
+        }
+
         [Fact]
         public void FirstStartDrawsTheSkyOverTheBiggestCityOfTheLocalZone()
         {
