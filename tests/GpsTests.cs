@@ -1,8 +1,8 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Microsoft.WindowsMobile.Samples.Location;
 using System.Windows.Forms;
+using Microsoft.WindowsMobile.Samples.Location;
 using Xunit;
 
 namespace PlanetFinder.Tests
