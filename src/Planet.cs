@@ -211,7 +211,7 @@ namespace PlanetFinder
 
 
             // time to angle
-            double anglePastPerihelion = timeSincePerihelionToAngle(daysPastFirstPerihelion, angularToleranceInRadians, err);
+            double anglePastPerihelion = timeSincePerihelionToAngle(daysPastFirstPerihelion, angularToleranceInRadians, ref err);
 
             if (err)
             {
@@ -257,7 +257,7 @@ namespace PlanetFinder
             double s = Math.Sin(E);
 
             // has a time delay of period/2 since the angle w.r.t periapsis x goes from 0 at perihelion to 2PI at perihelion again
-            double timeSincePerihelion = this.period / (4 * Math.PI) * (2 * E + this.e * s);
+            double timeSincePerihelion = this.period / (4 * Math.PI) * (2 * E + 2 * this.e * s);
             // subtract the delay we added to set perihelion = 0
             double x2 = timeSincePerihelion + period / 2;
             if (x2 > period)
@@ -268,7 +268,7 @@ namespace PlanetFinder
         }
 
         // use Newtons method to solve Keplers equation angleToTimeSincePerihelion
-        private double timeSincePerihelionToAngle(double timeSincePerihelion, double tolerance, Boolean err)
+        private double timeSincePerihelionToAngle(double timeSincePerihelion, double tolerance, ref Boolean err)
         {
 
             int MAX_ITERS = 1000;
@@ -297,13 +297,13 @@ namespace PlanetFinder
                     // dθ/dt of the half-angle form, used as the Newton slope. When tan cannot be
                     // formed, the sin² limit below is used instead.
                     dthetadt = 4 * Math.PI * this.b * (1.0 + z * z) *
-                        y * y / (this.period * (2.0 + this.e * Math.Cos(diff)));
+                        y * y / (this.period * (2.0 + 2 * this.e * Math.Cos(diff)));
                 }
                 catch (Exception)
                 {
                     // use l'hopitals rule
                     dthetadt = 4 * Math.PI * Math.Sin(x / 2) * Math.Sin(x / 2) /
-                            (b * this.period * (2.0 - e));
+                            (b * this.period * (2.0 - 2 * e));
                 }
 
                 // newtons method: we want to set timeSincePerihelion - angleToTimeSincePerihelion(theta) to 0,
