@@ -101,8 +101,9 @@ namespace PlanetFinder
             w = u.crossProduct(v);
 
             // lp and ml2000 here are the degree parameters, not the radian fields, hence the
-            // conversion. A 90° gap with a period of 365.25 days gives 91.31 days.
-            firstPerihelionAfterJ2000 = make0to2Pi((lp - ml2000) * Math.PI/180)*period/(2*Math.PI);
+            // conversion. The elements hold at J2000, noon of 1-1-2000, half a day into the day
+            // count, so a 90° gap with a period of 365.25 days gives 91.81 days.
+            firstPerihelionAfterJ2000 = 0.5 + make0to2Pi((lp - ml2000) * Math.PI/180)*period/(2*Math.PI);
             // Equals a(1-e²). For a = 1 and e = 0.1 it is 0.99.
             polarCoordFactor = a*(1-e)*(1+e);
         }

@@ -112,6 +112,14 @@ namespace PlanetFinder.Tests
             Assert.True(day(DaySky) > 20000);
             Assert.True(day(Sun) > 100, "Sun");
             Assert.Equal(Color.White, form.BackColor);
+
+            // At the transit of 11 November 2019, 15:20 UT, Mercury stands between the Sun and the Earth.
+            Harness.Get<DateTimePicker>(form, "dateTimePicker1").Value = new DateTime(2019, 11, 11, 15, 20, 0);
+            PlanetFinderEngine engine = Harness.Get<PlanetFinderEngine>(form, "planetFinder");
+            double days = Harness.Get<double>(engine, "daysSince2000");
+            Cartesian mercury = Harness.Get<Planet>(engine, "mercury").position(days, 0.000001, false).makeUnitLength();
+            Cartesian earth = Harness.Get<Planet>(engine, "earth").position(days, 0.000001, false).makeUnitLength();
+            Assert.True(Math.Acos(mercury.dotProduct(earth)) < Math.PI / 180, "Mercury in transit");
             form.Close();
         }
 
