@@ -152,10 +152,14 @@ namespace PlanetFinder
 
         /// <summary>
         /// Changes the first city named oldName in place and keeps its country and population.
-        /// Returns false when no city has that name.
+        /// Returns false when no city has that name, or when another city already has newName.
         /// </summary>
         public bool Edit(String oldName, String newName, double latitude, double longitude, double timezone)
         {
+            if (newName.CompareTo(oldName) != 0 && getCityNames().Contains(newName))
+            {
+                return false;
+            }
             foreach (City city in cities)
             {
                 if (city.Name.CompareTo(oldName) == 0)

@@ -108,8 +108,8 @@ namespace PlanetFinder
                 throw new Exception("Name can't be empty");
             }
             CityList citylist = CityList.GetInstance();
-            // The duplicate check applies only to new positions, so an edit may keep its own name.
-            if (!this.isEditOperation)
+            // An edit may keep its own name, but no position may take the name of another.
+            if (!this.isEditOperation || str != this.name)
             {
                 if (citylist.getCityNames().Contains(str))
                 {

@@ -67,6 +67,8 @@ namespace PlanetFinder.Tests
                 Harness.WhenShown<PositionEditForm>(edit =>
                 {
                     answered = edit;
+                    Harness.Get<TextBox>(edit, "nameTextBox").Text = "Dakar";
+                    Harness.Click(edit, "menuItemOK_Click");
                     Harness.Get<TextBox>(edit, "nameTextBox").Text = "Royal Observatory";
                     Harness.Click(edit, "menuItemOK_Click");
                 });
@@ -80,10 +82,11 @@ namespace PlanetFinder.Tests
             positions.ShowDialog();
 
             Assert.Equal(new[] { "Name can't be empty", "A position with this name already exists",
-                "Latitude must be in range -90..90", "Longitude is not a number" }, messages);
+                "Latitude must be in range -90..90", "Longitude is not a number", "A position with this name already exists" }, messages);
             Assert.Equal(new[] { "London", "Abidjan", "Dakar", "Greenwich" }, afterAdd);
             Assert.Equal(new[] { "London", "Abidjan", "Dakar", "Royal Observatory" }, afterEdit);
             Assert.Equal(new[] { "London", "Abidjan", "Dakar" }, afterDelete);
+            Assert.False(CityList.GetInstance().Edit("Abidjan", "Dakar", 5.32, -4.03, 0), "a name is kept by one city");
             // A dialog left undisposed is finalized at exit, after GDI+ has shut down.
             Assert.True(addDisposed, "Add disposes its dialog");
             Assert.True(editDisposed, "Edit disposes its dialog");
