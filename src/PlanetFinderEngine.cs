@@ -783,6 +783,7 @@ namespace PlanetFinder
                         graphics.FillEllipse(planetBrush, cx - skyopticks, cy - skyopticks, skyopticks*2, skyopticks*2);
 
                         graphics.DrawString(theName, font, planetBrush, (float)(cx + skyopticks + 3), (float)cy);
+                        planetBrush.Dispose();
                     }
                 }
             }
@@ -803,6 +804,8 @@ namespace PlanetFinder
             {
                 graphics.DrawLine(aPen, x, y, x + 1, y);
             }
+            aBrush.Dispose();
+            aPen.Dispose();
         }
 
         /// <summary>
