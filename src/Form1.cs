@@ -21,7 +21,7 @@ namespace PlanetFinder
 		PlanetFinderEngine planetFinder;
 		DateTime dateTime;
 		TimeSettings timeSettings;
-		PositionSettings positionFinder;
+		PositionSettings positionSettings;
 		Preferences preferences;
 		System.Windows.Forms.Timer autoUpdateTimer;
 		System.Windows.Forms.Timer suspendTimer;
@@ -60,7 +60,7 @@ namespace PlanetFinder
 			preferences = new Preferences(APP_KEY_NAME);
 			timeSettings = new TimeSettings( APP_KEY_NAME );
 			// Position settings take the time zone, so time settings must be loaded first.
-			positionFinder = new PositionSettings( APP_KEY_NAME, timeSettings.Timezone );
+			positionSettings = new PositionSettings( APP_KEY_NAME, timeSettings.Timezone );
 
 			dateTime = DateTime.Now;
 			planetFinder = new PlanetFinderEngine();
@@ -145,9 +145,9 @@ namespace PlanetFinder
 			{
 				// A valid fix overwrites the stored position and clears its name, so the panel and
 				// title stop showing a city.
-				positionFinder.Longitude = gpsPosition.Longitude;
-				positionFinder.Latitude = gpsPosition.Latitude;
-				positionFinder.PositionName = "";
+				positionSettings.Longitude = gpsPosition.Longitude;
+				positionSettings.Latitude = gpsPosition.Latitude;
+				positionSettings.PositionName = "";
 			}
 			if ((oldValid != gpsValid) || 
 				(!gpsValid && (gpsEventCounter == 0)))
@@ -255,16 +255,16 @@ namespace PlanetFinder
 
 		private void UpdatePanel()
 		{
-			if (positionFinder.PositionName != null && positionFinder.PositionName.Length > 0)
+			if (positionSettings.PositionName != null && positionSettings.PositionName.Length > 0)
 			{
-				Text = "PlanetFinder: " + positionFinder.PositionName;
+				Text = "PlanetFinder: " + positionSettings.PositionName;
 			}
 			else if (!useGps)
 			{
 				Text = "PlanetFinder";
 			}
-			longitudeTextBox.Text = string.Format (cultureInfo, "{0:0.00}", positionFinder.Longitude);
-			latitudeTextBox.Text = string.Format (cultureInfo, "{0:0.00}", positionFinder.Latitude);
+			longitudeTextBox.Text = string.Format (cultureInfo, "{0:0.00}", positionSettings.Longitude);
+			latitudeTextBox.Text = string.Format (cultureInfo, "{0:0.00}", positionSettings.Latitude);
 		}
 
 		private void Form1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -332,10 +332,10 @@ namespace PlanetFinder
 					double latitudeNew = double.Parse (latitudeTextBox.Text, cultureInfo );
 					// The value is written back only when it differs, so leaving the box unchanged
 					// keeps the position name.
-					if ( latitudeNew != positionFinder.Latitude)
+					if ( latitudeNew != positionSettings.Latitude)
 					{
-						positionFinder.Latitude = latitudeNew;
-						positionFinder.PositionName = "";
+						positionSettings.Latitude = latitudeNew;
+						positionSettings.PositionName = "";
 						Text = "PlanetFinder";
 						UpdateSky();
 					} 				
@@ -357,10 +357,10 @@ namespace PlanetFinder
 				{
 					// Update Longitude
 					double longitudeNew = double.Parse (longitudeTextBox.Text, cultureInfo);
-					if ( longitudeNew != positionFinder.Longitude)
+					if ( longitudeNew != positionSettings.Longitude)
 					{
-						positionFinder.Longitude = longitudeNew;
-						positionFinder.PositionName = "";
+						positionSettings.Longitude = longitudeNew;
+						positionSettings.PositionName = "";
 						Text = "PlanetFinder";
 						UpdateSky();
 					} 				
@@ -385,7 +385,7 @@ namespace PlanetFinder
 			// repaint is requested.
 			if (!useGps)
 			{
-				planetFinder.init ( timeSettings.UTCOffset, positionFinder.Longitude, positionFinder.Latitude, dateTime, preferences.NakedEyePlanetsOnly);
+				planetFinder.init ( timeSettings.UTCOffset, positionSettings.Longitude, positionSettings.Latitude, dateTime, preferences.NakedEyePlanetsOnly);
 			}
 			else if (gpsValid)
 			{
@@ -403,15 +403,15 @@ namespace PlanetFinder
 			controlPanel.Visible = false;
 			PositionForm positionForm = new PositionForm( timeSettings.Timezone);
 
-			positionForm.PositionName = positionFinder.PositionName;
+			positionForm.PositionName = positionSettings.PositionName;
 
 			DialogResult result = positionForm.ShowDialog();
 
 			if ( result == DialogResult.OK )
 			{
-				positionFinder.Longitude = positionForm.Longitude;
-				positionFinder.Latitude = positionForm.Latitude;
-				positionFinder.PositionName = positionForm.PositionName;
+				positionSettings.Longitude = positionForm.Longitude;
+				positionSettings.Latitude = positionForm.Latitude;
+				positionSettings.PositionName = positionForm.PositionName;
 				UpdateSky();			
 				UpdatePanel();
 			}
@@ -442,7 +442,7 @@ namespace PlanetFinder
 				// stored position; the user is warned and the panel redrawn.
 				if (tzPrev != timeSettings.Timezone)
 				{
-					positionFinder.ChangeTimezone( timeSettings.Timezone );
+					positionSettings.ChangeTimezone( timeSettings.Timezone );
 					MessageBox.Show( "Timezone modified - Your position has changed!", "PlanetFinder",
 						MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 					UpdatePanel();
@@ -520,7 +520,7 @@ namespace PlanetFinder
 			// All settings are saved on close; the backlight is turned back on if the preference
 			// turned it off.
 			CityList.GetInstance().Save();
-			positionFinder.Close ();
+			positionSettings.Close ();
 			timeSettings.Close ();
 			preferences.Close ();
 		}

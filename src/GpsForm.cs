@@ -32,7 +32,7 @@ namespace PlanetFinder
                 {
                     // Coordinates are shown even when their validity flag is false. The check
                     // boxes carry that information.
-                    this.latitudetextBox.Text = String.Format(this.cultureInfo, "{0:0.00}", value.Latitude);
+                    this.latitudeTextBox.Text = String.Format(this.cultureInfo, "{0:0.00}", value.Latitude);
                     this.longitudeTextBox.Text = String.Format(this.cultureInfo, "{0:0.00}", value.Longitude);
                     this.latitudeValidCheckBox.Checked = value.LatitudeValid;
                     this.longitudeValidCheckBox.Checked = value.LongitudeValid;
@@ -41,7 +41,7 @@ namespace PlanetFinder
                 }
                 else
                 {
-                    this.latitudetextBox.Text = "";
+                    this.latitudeTextBox.Text = "";
                     this.longitudeTextBox.Text = "";
                     this.latitudeValidCheckBox.Checked = false;
                     this.longitudeValidCheckBox.Checked = false;
@@ -73,7 +73,7 @@ namespace PlanetFinder
             this.menuItemOK = new System.Windows.Forms.MenuItem();
             this.label1 = new System.Windows.Forms.Label();
             this.latitudeValidCheckBox = new System.Windows.Forms.CheckBox();
-            this.latitudetextBox = new System.Windows.Forms.TextBox();
+            this.latitudeTextBox = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
             this.longitudeValidCheckBox = new System.Windows.Forms.CheckBox();
             this.longitudeTextBox = new System.Windows.Forms.TextBox();
@@ -107,13 +107,13 @@ namespace PlanetFinder
             this.latitudeValidCheckBox.TabIndex = 2;
             this.latitudeValidCheckBox.Text = "Latitude Valid";
             // 
-            // latitudetextBox
+            // latitudeTextBox
             // 
-            this.latitudetextBox.Enabled = false;
-            this.latitudetextBox.Location = new System.Drawing.Point(76, 4);
-            this.latitudetextBox.Name = "latitudetextBox";
-            this.latitudetextBox.Size = new System.Drawing.Size(97, 22);
-            this.latitudetextBox.TabIndex = 1;
+            this.latitudeTextBox.Enabled = false;
+            this.latitudeTextBox.Location = new System.Drawing.Point(76, 4);
+            this.latitudeTextBox.Name = "latitudeTextBox";
+            this.latitudeTextBox.Size = new System.Drawing.Size(97, 22);
+            this.latitudeTextBox.TabIndex = 1;
             // 
             // label2
             // 
@@ -172,7 +172,7 @@ namespace PlanetFinder
             this.Controls.Add(this.label3);
             this.Controls.Add(this.dateTimePicker);
             this.Controls.Add(this.longitudeTextBox);
-            this.Controls.Add(this.latitudetextBox);
+            this.Controls.Add(this.latitudeTextBox);
             this.Controls.Add(this.dateTimeValidCheckBox);
             this.Controls.Add(this.longitudeValidCheckBox);
             this.Controls.Add(this.label2);
@@ -187,7 +187,7 @@ namespace PlanetFinder
         private MenuItem menuItemOK;
         private Label label1;
         private CheckBox latitudeValidCheckBox;
-        private TextBox latitudetextBox;
+        private TextBox latitudeTextBox;
         private Label label2;
         private CheckBox longitudeValidCheckBox;
         private TextBox longitudeTextBox;

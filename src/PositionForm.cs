@@ -23,7 +23,7 @@ namespace PlanetFinder
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.ComboBox positionComboBox;
         private System.Windows.Forms.MenuItem menuItemOK;
-        private System.Windows.Forms.MenuItem menuItem2;
+        private System.Windows.Forms.MenuItem menuItemMenu;
         private System.Windows.Forms.MenuItem menuItemAdd;
         private System.Windows.Forms.MenuItem menuItemEdit;
         private System.Windows.Forms.MenuItem menuItemDelete;
@@ -238,7 +238,7 @@ namespace PlanetFinder
         {
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
             this.menuItemOK = new System.Windows.Forms.MenuItem();
-            this.menuItem2 = new System.Windows.Forms.MenuItem();
+            this.menuItemMenu = new System.Windows.Forms.MenuItem();
             this.menuItemAdd = new System.Windows.Forms.MenuItem();
             this.menuItemEdit = new System.Windows.Forms.MenuItem();
             this.menuItemDelete = new System.Windows.Forms.MenuItem();
@@ -250,20 +250,20 @@ namespace PlanetFinder
             // mainMenu1
             // 
             this.mainMenu1.MenuItems.Add(this.menuItemOK);
-            this.mainMenu1.MenuItems.Add(this.menuItem2);
+            this.mainMenu1.MenuItems.Add(this.menuItemMenu);
             // 
             // menuItemOK
             // 
             this.menuItemOK.Text = "OK";
             this.menuItemOK.Click += new System.EventHandler(this.menuItemOK_Click);
             // 
-            // menuItem2
+            // menuItemMenu
             // 
-            this.menuItem2.MenuItems.Add(this.menuItemAdd);
-            this.menuItem2.MenuItems.Add(this.menuItemEdit);
-            this.menuItem2.MenuItems.Add(this.menuItemDelete);
-            this.menuItem2.MenuItems.Add(this.menuItemCancel);
-            this.menuItem2.Text = "Menu";
+            this.menuItemMenu.MenuItems.Add(this.menuItemAdd);
+            this.menuItemMenu.MenuItems.Add(this.menuItemEdit);
+            this.menuItemMenu.MenuItems.Add(this.menuItemDelete);
+            this.menuItemMenu.MenuItems.Add(this.menuItemCancel);
+            this.menuItemMenu.Text = "Menu";
             // 
             // menuItemAdd
             // 

@@ -90,7 +90,7 @@ namespace PlanetFinder.Tests
             DateTime time = DateTime.MinValue;
             Harness.WhenShown<GpsForm>(dialog =>
             {
-                latitude = Harness.Get<TextBox>(dialog, "latitudetextBox").Text;
+                latitude = Harness.Get<TextBox>(dialog, "latitudeTextBox").Text;
                 longitude = Harness.Get<TextBox>(dialog, "longitudeTextBox").Text;
                 latitudeValid = Harness.Get<CheckBox>(dialog, "latitudeValidCheckBox").Checked;
                 longitudeValid = Harness.Get<CheckBox>(dialog, "longitudeValidCheckBox").Checked;

@@ -29,7 +29,7 @@ namespace PlanetFinder.Tests
 
             Assert.Equal(new[] { "London", "Abidjan", "Dakar" }, listed);
             Assert.Equal("PlanetFinder: Dakar", form.Text);
-            Assert.Equal(14.72, Harness.Get<PositionSettings>(form, "positionFinder").Latitude);
+            Assert.Equal(14.72, Harness.Get<PositionSettings>(form, "positionSettings").Latitude);
             form.Close();
         }
 

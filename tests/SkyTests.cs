@@ -163,8 +163,8 @@ namespace PlanetFinder.Tests
             Harness.Get<DateTimePicker>(form, "dateTimePicker1").Value = new DateTime(2027, 1, 1, 22, 0, 0);
 
             Assert.Equal("PlanetFinder: Los Angeles", form.Text);
-            Assert.Equal(33.99, Harness.Get<PositionSettings>(form, "positionFinder").Latitude);
-            Assert.Equal(-118.18, Harness.Get<PositionSettings>(form, "positionFinder").Longitude);
+            Assert.Equal(33.99, Harness.Get<PositionSettings>(form, "positionSettings").Latitude);
+            Assert.Equal(-118.18, Harness.Get<PositionSettings>(form, "positionSettings").Longitude);
             form.Close();
         }
     }
