@@ -70,7 +70,7 @@ namespace PlanetFinder
 
         // The planets
 
-        private readonly Planet[] planets = new Planet[9];
+        private readonly Planet[] planets = new Planet[PLANETS_NUMBER];
 
         private Planet mercury, venus, earth, mars, jupiter, saturn, uranus, neptune, pluto;
         private Planet moon;
@@ -199,7 +199,7 @@ namespace PlanetFinder
             moonIlluminatedColor = Color.FromArgb(255, 255, 255);
             moonUnilluminatedColor = Color.FromArgb(128, 128, 128);
 
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < PLANETS_NUMBER; i++)
             {
                 planets[i].Name = resourceBundle.planetNames[i];
             }
@@ -243,16 +243,16 @@ namespace PlanetFinder
         public void updateSky(int viewSelection)
         {
             const double moonLongitudeAscendingNode = 125.1228;
-            const double moonLongitudeLongitudeOfPerigee = 318.0634;
+            const double moonArgumentOfPerigee = 318.0634;
 
             // The node regresses and the perigee advances linearly in degrees per day since the
             // reference date.
-            double tmpVariable1 = moonLongitudeAscendingNode - 0.0529538083*daysSince2000;
-            double tmpVariable2 = moonLongitudeLongitudeOfPerigee + 0.1643573223*daysSince2000;
+            double ascendingNode = moonLongitudeAscendingNode - 0.0529538083*daysSince2000;
+            double argumentOfPerigee = moonArgumentOfPerigee + 0.1643573223*daysSince2000;
 
             moon.Init(resourceBundle.moon, 0.0123, 27.322,
                 0.002569519, 0.0549, 5.145,
-                tmpVariable1, tmpVariable1 + tmpVariable2, 218.32,
+                ascendingNode, ascendingNode + argumentOfPerigee, 218.32,
                 false, 0, 0, 0, 0);
 
             if (viewSelection == 0)
@@ -288,13 +288,10 @@ namespace PlanetFinder
             // The rotation angle advances 2π per sidereal day (earthRotationPeriod in days),
             // offset by a fixed phase so that daysSince2000 of zero lands on the right
             // orientation.
-            double rotarion = 2*Math.PI*now/earthRotationPeriod - earthRotationPhase;
+            double rotation = 2*Math.PI*now/earthRotationPeriod - earthRotationPhase;
 
-            double x = 0;
-            double y = 0;
-
-            x = Math.Cos(rotarion);
-            y = Math.Sin(rotarion);
+            double x = Math.Cos(rotation);
+            double y = Math.Sin(rotation);
 
             earthRotation = earthBasisX.scalarMult(x).plus(earthBasisY.scalarMult(y));
             east = earthBasisZ.crossProduct(earthRotation);
@@ -404,12 +401,12 @@ namespace PlanetFinder
             if (optionShowNSEW)
             {
                 Brush textBrush = new SolidBrush(starColor);
-                graphics.DrawString(resourceBundle.eastLetter, font, textBrush, skyCenter.X - 6, (float) 0);
+                graphics.DrawString(resourceBundle.eastLetter, font, textBrush, skyCenter.X - 6, 0);
                 graphics.DrawString(resourceBundle.westLetter, font, textBrush, skyCenter.X - 6,
-                    (float) (skySide - 15));
+                    skySide - 15);
                 graphics.DrawString(resourceBundle.northLetter, font, textBrush, skySide - 12,
-                    (float) (skyCenter.Y - 6));
-                graphics.DrawString(resourceBundle.southLetter, font, textBrush, 1, (float) (skyCenter.Y - 6));
+                    skyCenter.Y - 6);
+                graphics.DrawString(resourceBundle.southLetter, font, textBrush, 1, skyCenter.Y - 6);
                 textBrush.Dispose();
             }
 
@@ -454,9 +451,9 @@ namespace PlanetFinder
                         yy = Math.Round(yc, 0);
                         // East and north components are swapped and the vertical one negated so
                         // that the chart matches the compass letters drawn above.
-                        int xxx = skyCenter.X + (int) (yy);
-                        int yyy = skyCenter.Y + (int) (xx*-1);
-                        drawDot(magToDotColor(mag), xxx, yyy, magToDotDiam(mag));
+                        int starX = skyCenter.X + (int) (yy);
+                        int starY = skyCenter.Y + (int) (xx*-1);
+                        drawDot(magToDotColor(mag), starX, starY, magToDotDiam(mag));
                     }
                 }
                 k++;
@@ -464,20 +461,20 @@ namespace PlanetFinder
 
             // Find the sun
 
-            Cartesian tmp = new Cartesian(0, 0, 0);
-            Cartesian[] planetsPos = new Cartesian[9];
+            Cartesian massWeightedSum = new Cartesian(0, 0, 0);
+            Cartesian[] planetsPos = new Cartesian[PLANETS_NUMBER];
 
             for (int p = 0; p < PLANETS_NUMBER; p++)
             {
                 planetsPos[p] = planets[p].position(daysSince2000, 0.000001, parallax);
 
-                tmp = tmp.plus(planetsPos[p].scalarMult(planets[p].Mass));
+                massWeightedSum = massWeightedSum.plus(planetsPos[p].scalarMult(planets[p].Mass));
             }
 
             // The planets' positions are heliocentric, so the sun is placed opposite their
             // mass-weighted sum to keep the barycentre at the origin; masses are in earth masses,
             // matching sunMass.
-            Cartesian sunPos = tmp.scalarMult(-1.0/sunMass);
+            Cartesian sunPos = massWeightedSum.scalarMult(-1.0/sunMass);
 
             // Index -1 is the sun; the earth's slot (2) is reused to draw the moon, since the
             // earth itself is never plotted on the sky.
@@ -489,7 +486,7 @@ namespace PlanetFinder
                 String theName;
                 bool isSun = false;
                 bool isMoon = false;
-                bool isNakedEye = false;
+                bool isHidden = false;
 
                 if (toplot != -1 && planets[toplot] != earth)
                 {
@@ -498,9 +495,8 @@ namespace PlanetFinder
                     theName = planets[toplot].Name;
                     if (nakedEyeOnly)
                     {
-                        // Despite its name, isNakedEye is true for planets to hide, which the
-                        // zenith test below skips.
-                        isNakedEye = !nakedEyePlanet[toplot];
+                        // Planets to hide are skipped by the zenith test below.
+                        isHidden = !nakedEyePlanet[toplot];
                     }
                 }
                 else if (toplot == -1)
@@ -523,7 +519,7 @@ namespace PlanetFinder
                 if (!parallax)
                 {
                     double zeta = p.dotProduct(groundProj);
-                    if (zeta > 0 && !isNakedEye)
+                    if (zeta > 0 && !isHidden)
                     {
                         double zenithAngle = Math.Acos(zeta);
                         double xComp = p.dotProduct(eastVert);
@@ -542,14 +538,14 @@ namespace PlanetFinder
                         int planetX = skyCenter.X + (int) yy;
                         int planetY = skyCenter.Y + (int) (xx*-1);
 
-                        int skyopticks;
+                        int radius;
                         if (isSun || isMoon)
                         {
-                            skyopticks = 7;
+                            radius = 7;
                         }
                         else
                         {
-                            skyopticks = 4;
+                            radius = 4;
                         }
 
                         if (optionDisplayPlanets)
@@ -567,10 +563,10 @@ namespace PlanetFinder
                                     outlineColor = planetColor;
                                 }
                                 Pen outlinePen = new Pen(outlineColor);
-                                graphics.FillEllipse(planetBrush, planetX - skyopticks, planetY - skyopticks,
-                                    skyopticks*2, skyopticks*2);
-                                graphics.DrawEllipse(outlinePen, planetX - skyopticks, planetY - skyopticks,
-                                    skyopticks*2, skyopticks*2);
+                                graphics.FillEllipse(planetBrush, planetX - radius, planetY - radius,
+                                    radius*2, radius*2);
+                                graphics.DrawEllipse(outlinePen, planetX - radius, planetY - radius,
+                                    radius*2, radius*2);
                                 planetBrush.Dispose();
                                 outlinePen.Dispose();
                             }
@@ -596,16 +592,16 @@ namespace PlanetFinder
                                 Cartesian axip2 = ((localVert.crossProduct(mpos)).makeUnitLength());
                                 Cartesian axi2 = ((mpos.crossProduct(axip2)).makeUnitLength());
 
-                                // The brim holds two arcs of skyopticks+1 points each; with
-                                // skyopticks at 7 for the moon that fills all 16 entries, so the
+                                // The brim holds two arcs of radius+1 points each; with
+                                // radius at 7 for the moon that fills all 16 entries, so the
                                 // array size depends on that value.
                                 Point[] brim = new Point[16];
-                                for (int m = 0; m <= skyopticks; m++)
+                                for (int m = 0; m <= radius; m++)
                                 {
                                     double thetaS;
 
                                     thetaS = Math.PI*m;
-                                    thetaS = thetaS/skyopticks;
+                                    thetaS = thetaS/radius;
 
                                     Cartesian tangentVector2 = axisp.scalarMult(Math.Cos(thetaS)).plus(axi.scalarMult(Math.Sin(thetaS)));
 
@@ -614,24 +610,23 @@ namespace PlanetFinder
 
                                     xxComp = 0*tangentVector2.dotProduct(axip2) + 1*tangentVector2.dotProduct(axi2);
 
-                                    xxComp = xxComp*skyopticks;
+                                    xxComp = xxComp*radius;
 
-                                    double xxx;
-                                    xxx = Math.Round(xxComp, 0);
-                                    brim[m].X = planetX + (int)xxx;
+                                    double rounded = Math.Round(xxComp, 0);
+                                    brim[m].X = planetX + (int)rounded;
                                     yyComp = -1*tangentVector2.dotProduct(axip2) + 0*tangentVector2.dotProduct(axi2);
 
-                                    yyComp = yyComp*skyopticks;
-                                    xxx = Math.Round(yyComp, 0);
-                                    brim[m].Y = planetY + (int)xxx;
+                                    yyComp = yyComp*radius;
+                                    rounded = Math.Round(yyComp, 0);
+                                    brim[m].Y = planetY + (int)rounded;
                                 }
 
-                                for (int m = 0; m <= skyopticks; m++)
+                                for (int m = 0; m <= radius; m++)
                                 {
                                     double thetaS;
 
                                     thetaS = Math.PI*m;
-                                    thetaS = thetaS/skyopticks;
+                                    thetaS = thetaS/radius;
 
                                     Cartesian tangentVector3 = axisp.scalarMult(-Math.Cos(thetaS)).plus(axip.scalarMult(Math.Sin(thetaS)));
 
@@ -640,37 +635,34 @@ namespace PlanetFinder
 
                                     xxComp = 0*tangentVector3.dotProduct(axip2) + 1*tangentVector3.dotProduct(axi2);
 
-                                    xxComp = xxComp*skyopticks;
+                                    xxComp = xxComp*radius;
 
-                                    double xxx;
-                                    xxx = Math.Round(xxComp, 0);
-                                    brim[m+skyopticks+1].X = planetX + (int)xxx;
+                                    double rounded = Math.Round(xxComp, 0);
+                                    brim[m+radius+1].X = planetX + (int)rounded;
                                     yyComp = -1*tangentVector3.dotProduct(axip2) + 0*tangentVector3.dotProduct(axi2);
 
-                                    yyComp = yyComp*skyopticks;
-                                    xxx = Math.Round(yyComp, 0);
-                                    brim[m+skyopticks+1].Y = planetY + (int)xxx;
+                                    yyComp = yyComp*radius;
+                                    rounded = Math.Round(yyComp, 0);
+                                    brim[m+radius+1].Y = planetY + (int)rounded;
                                 }
 
                                 // The whole disc is drawn first in the unlit colour, and the lit
                                 // polygon is filled over it; reversing the order would hide the
                                 // phase.
-                                Brush moonIluminated = new SolidBrush(moonUnilluminatedColor);
-                                Pen moonPen = new Pen(moonUnilluminatedColor);
-                                graphics.DrawEllipse(moonPen, planetX - skyopticks, planetY - skyopticks, 
-                                    skyopticks*2, skyopticks*2);
-                                graphics.FillEllipse(moonIluminated, planetX - skyopticks, planetY - skyopticks, 
-                                    skyopticks*2, skyopticks*2);
+                                Brush moonUnilluminatedBrush = new SolidBrush(moonUnilluminatedColor);
+                                Pen moonUnilluminatedPen = new Pen(moonUnilluminatedColor);
+                                graphics.DrawEllipse(moonUnilluminatedPen, planetX - radius, planetY - radius, 
+                                    radius*2, radius*2);
+                                graphics.FillEllipse(moonUnilluminatedBrush, planetX - radius, planetY - radius, 
+                                    radius*2, radius*2);
 
-                                Brush moonIluminated2 = new SolidBrush(this.moonIlluminatedColor); 
-                                Pen moonPen2 = new Pen(this.moonIlluminatedColor);
+                                Brush moonIlluminatedBrush = new SolidBrush(this.moonIlluminatedColor); 
 
-                                graphics.FillPolygon(moonIluminated2, brim);
+                                graphics.FillPolygon(moonIlluminatedBrush, brim);
 
-                                moonIluminated.Dispose();
-                                moonPen.Dispose();
-                                moonIluminated2.Dispose();
-                                moonPen2.Dispose();
+                                moonUnilluminatedBrush.Dispose();
+                                moonUnilluminatedPen.Dispose();
+                                moonIlluminatedBrush.Dispose();
                             }
                         }
 
@@ -696,12 +688,12 @@ namespace PlanetFinder
                             if(!nightTime)
                             {
                                 theBrush = new SolidBrush(starColor);
-                                graphics.DrawString(theName + " " + magString, font, theBrush, planetX + skyopticks + 3, planetY);
+                                graphics.DrawString(theName + " " + magString, font, theBrush, planetX + radius + 3, planetY);
                             }
                             else
                             {
                                 theBrush = new SolidBrush(planetColor);
-                                graphics.DrawString(theName + " " + magString, font, theBrush, planetX + skyopticks + 3, planetY);
+                                graphics.DrawString(theName + " " + magString, font, theBrush, planetX + radius + 3, planetY);
                             }
 
                             theBrush.Dispose();
@@ -714,7 +706,7 @@ namespace PlanetFinder
         public void paintSolarSystem(bool innerSystem)
         {
             double scaleup;
-            int skyopticks = 4;
+            int radius = 4;
             Color planetColor;
             Cartesian pos = new Cartesian();
             String theName;
@@ -745,9 +737,9 @@ namespace PlanetFinder
                     if (toplot == -1)
                     {
                         planetColor = sunColor;
-                        // skyopticks is set to 5 for the sun and never reset, so every planet
+                        // radius is set to 5 for the sun and never reset, so every planet
                         // drawn after it also uses radius 5.
-                        skyopticks = 5;
+                        radius = 5;
                         pos.init(0, 0, 0);
                         theName = resourceBundle.sun;
                     }
@@ -780,9 +772,9 @@ namespace PlanetFinder
 
                         Brush planetBrush = new SolidBrush(planetColor);
 
-                        graphics.FillEllipse(planetBrush, cx - skyopticks, cy - skyopticks, skyopticks*2, skyopticks*2);
+                        graphics.FillEllipse(planetBrush, cx - radius, cy - radius, radius*2, radius*2);
 
-                        graphics.DrawString(theName, font, planetBrush, (float)(cx + skyopticks + 3), (float)cy);
+                        graphics.DrawString(theName, font, planetBrush, cx + radius + 3, cy);
                         planetBrush.Dispose();
                     }
                 }
