@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using PlanetFinder;
 
 namespace PlanetFinder
 {
@@ -217,7 +216,6 @@ namespace PlanetFinder
             // ignored.
             if (values.Length >= 6)
             {
-                CultureInfo cultureInfo = new CultureInfo("en-US");
                 // name
                 // country
                 double pop;

@@ -10,8 +10,8 @@ namespace PlanetFinder
     {
         public static double moonLongitudeCorrectionDegrees(double d)
         {
-            double N = 0.0, w = 0.0, M = 0.0;
-            double N1 = 0.0, w1 = 0.0, M1 = 0.0;
+            double N, w, M;
+            double N1, w1, M1;
 
             sunNwM(out N, out w, out M, d); // Longitude of the Sun's ascending node and M
             moonNwM(out N1, out w1, out M1, d); // Longitude of the Moon's ascending node
@@ -30,8 +30,8 @@ namespace PlanetFinder
 
         public static double moonLatitudeCorrectionDegrees(double d)
         {
-            double N = 0.0, w = 0.0, M = 0.0;
-            double N1 = 0.0, w1 = 0.0, M1 = 0.0;
+            double N, w, M;
+            double N1, w1, M1;
 
             sunNwM(out N, out w, out M, d); // Longitude of the Sun's ascending node and M
             moonNwM(out N1, out w1, out M1, d); // Longitude of the Moon's ascending node

@@ -199,8 +199,8 @@ namespace PlanetFinder
             }
             // Removes whole orbits, then the two checks bring the value into [0, period]. With
             // period 100, 370 days rounds to 4 orbits, gives -30 and then 70.
-            int tries = (int)Math.Round(daysPastFirstPerihelion / period);
-            daysPastFirstPerihelion -= tries * period;
+            int orbits = (int)Math.Round(daysPastFirstPerihelion / period);
+            daysPastFirstPerihelion -= orbits * period;
             if (daysPastFirstPerihelion > period)
             {
                 daysPastFirstPerihelion -= period;
@@ -274,7 +274,7 @@ namespace PlanetFinder
 
             int MAX_ITERS = 1000;
 
-            double theta;
+            double timeAtAngle;
             double dthetadt;
             Boolean done = false;
             // initial guess is circular orbit
@@ -286,7 +286,7 @@ namespace PlanetFinder
 
             while (true)
             {
-                theta = angleToTimeSincePerihelion(anglePastPerihelion);
+                timeAtAngle = angleToTimeSincePerihelion(anglePastPerihelion);
                 double x = anglePastPerihelion + Math.PI;
                 double y = Math.Cos(x / 2);
                 double z;
@@ -310,21 +310,21 @@ namespace PlanetFinder
                 // newtons method: we want to set timeSincePerihelion - angleToTimeSincePerihelion(theta) to 0,
                 // so we step the angle by the time error times the derivative of the angle wrt time.
 
-                double thetaError = timeSincePerihelion - theta;
-                double add = thetaError * dthetadt;
+                double timeError = timeSincePerihelion - timeAtAngle;
+                double add = timeError * dthetadt;
                 anglePastPerihelion = anglePastPerihelion + add;
                 iters++;
 
                 // also use an absolute time error from the polar angle to make sure we don't run too many iterations
                 // and get a long delay in the program
 
-                err = !((iters <= MAX_ITERS) && (iters <= 10 || Math.Abs(thetaError) <= lastTimeError));
+                err = !((iters <= MAX_ITERS) && (iters <= 10 || Math.Abs(timeError) <= lastTimeError));
                 if (done || err)
                 {
                     return (anglePastPerihelion);
                 }
 
-                lastTimeError = Math.Abs(thetaError);
+                lastTimeError = Math.Abs(timeError);
 
                 // Convergence is checked on the next pass, so one more step is always taken after
                 // a step smaller than tolerance.

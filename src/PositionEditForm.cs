@@ -64,7 +64,7 @@ namespace PlanetFinder
                 // setters write.
                 d = Double.Parse(lon, cultureInfo);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 throw new Exception("Longitude is not a number");
             }
@@ -86,7 +86,7 @@ namespace PlanetFinder
             {
                 d = Double.Parse(lat, cultureInfo);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 throw new Exception("Latitude is not a number");
             }

@@ -77,7 +77,7 @@ namespace PlanetFinder
                 longStr = (string)Registry.GetValue(this.app_key_name, "Longitude", "");
                 name = (string)Registry.GetValue(this.app_key_name, "Point", "");
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 return false;
             }
@@ -92,7 +92,7 @@ namespace PlanetFinder
                 lat = Double.Parse(latStr, this.cultureInfo);
                 lon = Double.Parse(longStr, this.cultureInfo);
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 return false;
             }
@@ -121,7 +121,7 @@ namespace PlanetFinder
                 Registry.SetValue(this.app_key_name, "Latitude", String.Format(this.cultureInfo, "{0:0.00}", this.latitude));
                 Registry.SetValue(this.app_key_name, "Longitude", String.Format(cultureInfo, "{0:0.00}", this.longitude));
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
             }
         }
@@ -154,8 +154,7 @@ namespace PlanetFinder
         {
             CityList citylist = CityList.GetInstance();
 
-            City city = null;
-            city = citylist.GetBiggestInTimezone(localTimezone);
+            City city = citylist.GetBiggestInTimezone(localTimezone);
             // With no city for the offset, the position becomes 0,0 with an empty name.
             if (city != null)
             {
